@@ -243,6 +243,7 @@ public class PathManager : MonoBehaviour
 		
 		
 		CheckForParticlesPos ();
+		CheckForColorChangerPos ();
 	}
 	
 	

@@ -126,6 +126,11 @@ public class UIHandler : MonoBehaviour {
 				txt_Score.text = "" + StaticVariables.i_ScoreVal;
 				OnMenuClick();
 			}
+			if(_btnName == "Retry") {
+				StaticVariables.i_ScoreVal = 0;
+				txt_Score.text = "" + StaticVariables.i_ScoreVal;
+				OnRetryClick();
+			}
 			if(_btnName == "Rate") {
 				ExternalInterfaceHandler.Instance.OnExternalCallFromGame(eBUTTON_CALL_STATE.Rate,null);
 				// The prompt closes on its own half a second after the external call.
