@@ -48,7 +48,6 @@ public static class Scene
 		QualitySettingsInGame quality = cam.GetComponent<QualitySettingsInGame>();
 		quality.Players = pc.obj_Characters;
 		quality.mat_Glow = pc.obj_Characters.Select(m => new Material { name = m.name + "Glow" }).ToArray();
-		quality.mat_Normal = pc.obj_Characters.Select(m => new Material { name = m.name }).ToArray();
 		GameObject fire = Make("Fire", cam.transform, 0, -4, typeof(BoxCollider2D));
 		fire.tag = "Enemy";
 		fire.GetComponent<BoxCollider2D>().size = new Vector2(60, 1);
@@ -81,7 +80,6 @@ public static class Scene
 		ui.string_apprecation = new[] { "PERFECT", "AWESOME", "GREAT" };
 		ui._ColorsInenvi_Normal = new[] { new Color(0.1f, 0.1f, 0.3f), new Color(0.3f, 0.1f, 0.1f), new Color(0.1f, 0.3f, 0.1f), new Color(0.2f, 0.1f, 0.3f) };
 		ui._ColorsInenvi_Light = new[] { new Color(0.3f, 0.6f, 1), new Color(1, 0.4f, 0.3f), new Color(0.4f, 1, 0.4f), new Color(0.8f, 0.4f, 1) };
-		ui.mat_toChangeColor = new Material[0];
 		ui.obj_Colorchange = new[] { Make("Background", null, 0, 0, typeof(Renderer)), Make("PathLine", null, 0, 0, typeof(Renderer)) };
 		foreach (GameObject g in ui.obj_Colorchange)
 			g.GetComponent<Renderer>().sharedMaterial = new Material { name = g.name };

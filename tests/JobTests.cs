@@ -272,6 +272,9 @@ public class JobTests : GameTest
 		Launch();
 		Assert.Contains("Share: shared " + ExternalInterfaceHandler.Instance.str_StoreURL, Printed(() => Click("Share")));
 		Assert.True(AdsManager.Instance.IsShared);
+		Play();
+		GameOver();
+		Assert.Contains("Share: shared", Printed(() => Click("Share")));
 	}
 
 	[Fact]

@@ -13,19 +13,28 @@ namespace GameServices
 
 		public bool IsAuthenticated { get; private set; }
 
-		public void Authenticate () { IsAuthenticated = true; }
-		public void SignOut () { IsAuthenticated = false; }
+		public void Authenticate () { SetSignedIn(true); }
+		public void SignOut () { SetSignedIn(false); }
+
+		void SetSignedIn (bool value)
+		{
+			IsAuthenticated = value;
+			Console.WriteLine("Game services: signed " + (value ? "in" : "out"));
+		}
 
 		public void ReportScore (long score, string leaderboardId)
 		{
-			if (IsAuthenticated && (!bestScores.TryGetValue(leaderboardId, out long best) || score > best))
+			if (!IsAuthenticated)
+				return;
+			Console.WriteLine("Game services: score " + score + " on " + leaderboardId);
+			if (!bestScores.TryGetValue(leaderboardId, out long best) || score > best)
 				bestScores[leaderboardId] = score;
 		}
 
 		public void UnlockAchievement (string achievementId)
 		{
-			if (IsAuthenticated)
-				achievements.Add(achievementId);
+			if (IsAuthenticated && achievements.Add(achievementId))
+				Console.WriteLine("Game services: " + achievementId + " unlocked");
 		}
 
 		public void ShowLeaderboardUI () { Show("leaderboards", bestScores.Select(p => p.Key + " " + p.Value)); }
