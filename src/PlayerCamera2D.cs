@@ -19,7 +19,7 @@ public class PlayerCamera2D : MonoBehaviour {
 
 		// The lerp factor is FollowSpeed times the frame time: at 2 and 0.02 s the camera covers
 		// 4% of the gap per step.
-		transform.position = Vector3.Slerp(transform.position,destPos,FollowSpeed * Time.deltaTime);
+		transform.position = Vector3.Lerp(transform.position,destPos,FollowSpeed * Time.deltaTime);
 	}
 	
 }

@@ -386,10 +386,10 @@ public class UIHandler : MonoBehaviour {
 		obj_Share.SetActive(false);
 	}
 	/// <summary>
-	/// Public because iTween reaches it by name.
+	/// Public because iTween reaches it by name; it sends the tweened value as a float.
 	/// </summary>
-	public void changeScoreVal(int val){
-		txt_LFscoreVal.text = ""+val;
+	public void changeScoreVal(float val){
+		txt_LFscoreVal.text = ""+(int)val;
 	}
 	void CloseLevelFail(){
 			StaticVariables.mGameState = e_GAME_STATE.None;
@@ -405,6 +405,7 @@ public class UIHandler : MonoBehaviour {
 	}
 
 	void OnRetryClick () {
+		isBest = false;
 		PlayerController.Instance.ResetAfterMenuClick();
 		PathManager.Instance.ResetAllDatasOnMenuPage();
 		Invoke("OnPlayClick",0.1f);

@@ -174,7 +174,7 @@ public class JobTests : GameTest
 	{
 		Launch();
 		Play();
-		StaticVariables.i_ScoreVal = 12;
+		Hit("OuterCollier");
 		GameOver();
 		Click("Retry");
 		Wait(0.5f);
@@ -184,6 +184,8 @@ public class JobTests : GameTest
 		Assert.Equal("0", UI.txt_Score.text);
 		Assert.Equal(2, StaticVariables.iTotalGamesPlayed);
 		Assert.Equal(40, PathManager.Instance._pathObjectsWithPos.Count);
+		StaticVariables.i_ScoreVal = StaticVariables.str_BestScore;
+		Assert.Contains("Sound: HighScore", Printed(() => Hit("OuterCollier")));
 	}
 
 	[Fact]

@@ -39,17 +39,10 @@ namespace UnityEngine
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 
-		/// <summary>Turns the direction by the share t of the angle between the two, and blends the lengths.</summary>
-		public static Vector3 Slerp (Vector3 a, Vector3 b, float t)
+		/// <summary>The share t, clamped to 0..1, of the way from a to b.</summary>
+		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
 		{
-			float ma = a.magnitude, mb = b.magnitude;
-			Vector3 ua = a / ma, ub = b / mb;
-			float dot = Math.Clamp(ua.x * ub.x + ua.y * ub.y + ua.z * ub.z, -1f, 1f);
-			Vector3 side = ub - ua * dot;
-			if (ma == 0 || mb == 0 || side.magnitude < 1e-6f)
-				return a + (b - a) * t;
-			float angle = (float) Math.Acos(dot) * t;
-			return (ua * (float) Math.Cos(angle) + side / side.magnitude * (float) Math.Sin(angle)) * (ma + (mb - ma) * t);
+			return a + (b - a) * Math.Clamp(t, 0f, 1f);
 		}
 	}
 
