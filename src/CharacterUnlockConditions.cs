@@ -11,7 +11,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
         // The state holds one char per slot, '0' for locked and '1' for unlocked. It must be at
         // least 12 chars long, or Substring throws. Slot 0 is never changed here.
         string str_CurrentlyUnlockedSate = StaticVariables.str_CharacterUnlockedState;
-        int iBestScore = StaticVariables.str_BestScore;
+        int iBestScore = StaticVariables.iBestScore;
         int iCarsteroidsBrokenCount = StaticVariables.iTotalGamesPlayed;
         // Reset so that the flag reports only unlocks made in this pass.
         UIHandler.Instance.isShowUnlockedCharacter = false;

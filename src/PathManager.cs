@@ -60,23 +60,23 @@ public class PathManager : MonoBehaviour
 		
 		// Sets the base vertical step from the saved best score; at 50 or below the previous value
 		// is kept (0.2 by default).
-		if (StaticVariables.str_BestScore > 250)
+		if (StaticVariables.iBestScore > 250)
 		{
 			StaticVariables.f_MiniVaritionVal = 0.38f;
 		}
-		else if (StaticVariables.str_BestScore > 200)
+		else if (StaticVariables.iBestScore > 200)
 		{
 			StaticVariables.f_MiniVaritionVal = 0.33f;
 		}
-		else if (StaticVariables.str_BestScore > 150)
+		else if (StaticVariables.iBestScore > 150)
 		{
 			StaticVariables.f_MiniVaritionVal = 0.3f;
 		}
-		else if (StaticVariables.str_BestScore > 100)
+		else if (StaticVariables.iBestScore > 100)
 		{
 			StaticVariables.f_MiniVaritionVal = 0.25f;
 		}
-		else if (StaticVariables.str_BestScore > 50)
+		else if (StaticVariables.iBestScore > 50)
 		{
 			StaticVariables.f_MiniVaritionVal = 0.22f;
 		}

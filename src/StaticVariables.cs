@@ -18,7 +18,7 @@ public static class StaticVariables
     } 
 	
 	
-	public static int str_BestScore 
+	public static int iBestScore 
     { 
         get { return PlayerPrefs.GetInt("FRF_BestScore",0); } 
         set { PlayerPrefs.SetInt("FRF_BestScore",value); } 

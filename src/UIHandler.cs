@@ -342,8 +342,8 @@ public class UIHandler : MonoBehaviour {
 	/// </summary>
 	void ShowLevelFail(){
 		
-		if(StaticVariables.i_ScoreVal > StaticVariables.str_BestScore) {
-			StaticVariables.str_BestScore = StaticVariables.i_ScoreVal;
+		if(StaticVariables.i_ScoreVal > StaticVariables.iBestScore) {
+			StaticVariables.iBestScore = StaticVariables.i_ScoreVal;
 		}
 		ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitScore,StaticVariables.i_ScoreVal);
 		obj_InGame.SetActive(false);
@@ -356,7 +356,7 @@ public class UIHandler : MonoBehaviour {
 		// Counts the displayed score up from 0 over 1 s. iTween calls changeScoreVal by name, so
 		// renaming it breaks the count silently.
 		iTween.ValueTo(gameObject,iTween.Hash("from",0,"to",StaticVariables.i_ScoreVal,"onupdate","changeScoreVal","onupdatetarget",gameObject,"time",1,"easetype",iTween.EaseType.linear));
-		txt_LFBestScore.text = ""+StaticVariables.str_BestScore;
+		txt_LFBestScore.text = ""+StaticVariables.iBestScore;
 		Invoke("CheckForRateShare",0.5f);
 	}
 	void CheckForRateShare(){
@@ -424,7 +424,7 @@ public class UIHandler : MonoBehaviour {
 	IEnumerator ShowMenuPage (float delay = 0) {
 		isBest = false;
 		SetSoundState();
-		txt_BestScoreMenu.text = ""+StaticVariables.str_BestScore;
+		txt_BestScoreMenu.text = ""+StaticVariables.iBestScore;
 		img_SelectedCharacter.sprite = spr_Character2D[StaticVariables.iSelectedCharacter-1];	
 		CheckForButtonVisibility();
 		changeColor();
@@ -588,7 +588,7 @@ public class UIHandler : MonoBehaviour {
 		// since the stored best changes only at game over. Scores of 1 or 2 set isBest without the
 		// announcement.
 		if(isBest == false ) {
-			if(StaticVariables.i_ScoreVal > StaticVariables.str_BestScore) { 
+			if(StaticVariables.i_ScoreVal > StaticVariables.iBestScore) { 
 				isBest = true;
 				if(StaticVariables.i_ScoreVal > 2) {
 					SoundsHandler.Instance.OnPlayEffect(eEffectSoundSource.HighScore);

@@ -81,7 +81,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void TargetsAndColourChangersScore ()
 	{
-		StaticVariables.str_BestScore = 3;
+		StaticVariables.iBestScore = 3;
 		Launch();
 		Play();
 		Assert.Equal(5, Hit("InnerCollier"));
@@ -149,7 +149,7 @@ public class JobTests : GameTest
 		Play();
 		StaticVariables.i_ScoreVal = 7;
 		string printed = Printed(() => GameOver());
-		Assert.Equal(7, StaticVariables.str_BestScore);
+		Assert.Equal(7, StaticVariables.iBestScore);
 		Assert.Contains("Ads: interstitial shown", printed);
 		Assert.Equal("7", UI.txt_LFBestScore.text);
 		Assert.InRange(int.Parse(UI.txt_LFscoreVal.text), 1, 6);
@@ -184,7 +184,7 @@ public class JobTests : GameTest
 		Assert.Equal("0", UI.txt_Score.text);
 		Assert.Equal(2, StaticVariables.iTotalGamesPlayed);
 		Assert.Equal(40, PathManager.Instance._pathObjectsWithPos.Count);
-		StaticVariables.i_ScoreVal = StaticVariables.str_BestScore;
+		StaticVariables.i_ScoreVal = StaticVariables.iBestScore;
 		Assert.Contains("Sound: HighScore", Printed(() => Hit("OuterCollier")));
 	}
 
@@ -219,7 +219,7 @@ public class JobTests : GameTest
 	[Fact]
 	public void OpeningTheMenuUnlocksCharactersAndSubmitsAchievements ()
 	{
-		StaticVariables.str_BestScore = 120;
+		StaticVariables.iBestScore = 120;
 		StaticVariables.iTotalGamesPlayed = 12;
 		Launch();
 		Assert.Equal("111100000000", StaticVariables.str_CharacterUnlockedState);

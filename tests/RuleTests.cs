@@ -12,7 +12,7 @@ public class RuleTests : GameTest
 	[InlineData(650, 500, "111111111111")]
 	public void UnlocksFollowBestScoreAndGamesPlayed (int best, int games, string unlocked)
 	{
-		StaticVariables.str_BestScore = best;
+		StaticVariables.iBestScore = best;
 		StaticVariables.iTotalGamesPlayed = games;
 		Launch();
 		Assert.Equal(unlocked, StaticVariables.str_CharacterUnlockedState);
@@ -26,7 +26,7 @@ public class RuleTests : GameTest
 	[InlineData(260, 200, 0.38f)]
 	public void PathSteepnessGrowsWithBestAndCurrentScore (int best, int score, float minimum)
 	{
-		StaticVariables.str_BestScore = best;
+		StaticVariables.iBestScore = best;
 		Launch();
 		Assert.Equal(minimum, StaticVariables.f_MiniVaritionVal);
 		StaticVariables.i_ScoreVal = score;
@@ -59,7 +59,7 @@ public class RuleTests : GameTest
 	[Fact]
 	public void NewBestIsAnnouncedOncePerGame ()
 	{
-		StaticVariables.str_BestScore = 3;
+		StaticVariables.iBestScore = 3;
 		Launch();
 		Play();
 		Hit("OuterCollier");
