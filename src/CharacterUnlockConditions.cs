@@ -10,18 +10,18 @@ public class CharacterUnlockConditions : MonoBehaviour {
 	{
         // The state holds one char per slot, '0' for locked and '1' for unlocked. It must be at
         // least 12 chars long, or Substring throws. Slot 0 is never changed here.
-        string str_CurrentlyUnlockedSate = StaticVariables.str_CharacterUnlockedState;
+        string str_CurrentlyUnlockedState = StaticVariables.str_CharacterUnlockedState;
         int iBestScore = StaticVariables.iBestScore;
-        int iCarsteroidsBrokenCount = StaticVariables.iTotalGamesPlayed;
+        int iTotalGamesPlayed = StaticVariables.iTotalGamesPlayed;
         // Reset so that the flag reports only unlocks made in this pass.
         UIHandler.Instance.isShowUnlockedCharacter = false;
 
         // The checks read the original string, while changes go into this copy.
-        char[] c_UnlockedCharacter = str_CurrentlyUnlockedSate.ToCharArray();
+        char[] c_UnlockedCharacter = str_CurrentlyUnlockedState.ToCharArray();
 
         // Odd slots unlock on best score and even slots on games played. iLastUnlockedCharacter is
         // the slot plus one, and when several unlock at once the highest slot, checked last, wins.
-        if (str_CurrentlyUnlockedSate.Substring(1, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(1, 1) == "0")
         {
             if (iBestScore > 50)
             {
@@ -31,9 +31,9 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(2, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(2, 1) == "0")
         {
-            if (iCarsteroidsBrokenCount > 10)
+            if (iTotalGamesPlayed > 10)
             {
                 c_UnlockedCharacter[2] = '1';
                 UIHandler.Instance.isShowUnlockedCharacter = true;
@@ -41,7 +41,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(3, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(3, 1) == "0")
         {
             if (iBestScore >= 100)
             {
@@ -51,9 +51,9 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(4, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(4, 1) == "0")
         {
-            if (iCarsteroidsBrokenCount >= 35)
+            if (iTotalGamesPlayed >= 35)
             {
                 c_UnlockedCharacter[4] = '1';
                 UIHandler.Instance.isShowUnlockedCharacter = true;
@@ -61,7 +61,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(5, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(5, 1) == "0")
         {
             if (iBestScore >= 250)
             {
@@ -71,9 +71,9 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(6, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(6, 1) == "0")
         {
-            if (iCarsteroidsBrokenCount >= 50)
+            if (iTotalGamesPlayed >= 50)
             {
                 c_UnlockedCharacter[6] = '1';
                 UIHandler.Instance.isShowUnlockedCharacter = true;
@@ -81,7 +81,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(7, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(7, 1) == "0")
         {
             if (iBestScore >= 350)
             {
@@ -91,9 +91,9 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(8, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(8, 1) == "0")
         {
-            if (iCarsteroidsBrokenCount >= 100)
+            if (iTotalGamesPlayed >= 100)
             {
                 c_UnlockedCharacter[8] = '1';
                 UIHandler.Instance.isShowUnlockedCharacter = true;
@@ -101,7 +101,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(9, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(9, 1) == "0")
         {
             if (iBestScore >= 500)
             {
@@ -111,9 +111,9 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(10, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(10, 1) == "0")
         {
-            if (iCarsteroidsBrokenCount >= 500)
+            if (iTotalGamesPlayed >= 500)
             {
                 c_UnlockedCharacter[10] = '1';
                 UIHandler.Instance.isShowUnlockedCharacter = true;
@@ -121,7 +121,7 @@ public class CharacterUnlockConditions : MonoBehaviour {
             }
         }
 
-        if (str_CurrentlyUnlockedSate.Substring(11, 1) == "0")
+        if (str_CurrentlyUnlockedState.Substring(11, 1) == "0")
         {
             if (iBestScore >= 650)
             {
@@ -134,12 +134,12 @@ public class CharacterUnlockConditions : MonoBehaviour {
         // never written back.
         if (UIHandler.Instance.isShowUnlockedCharacter)
         {
-            str_CurrentlyUnlockedSate = string.Empty;
+            str_CurrentlyUnlockedState = string.Empty;
             foreach (var item in c_UnlockedCharacter)
             {
-                str_CurrentlyUnlockedSate += item;
+                str_CurrentlyUnlockedState += item;
             }
-            StaticVariables.str_CharacterUnlockedState = str_CurrentlyUnlockedSate;
+            StaticVariables.str_CharacterUnlockedState = str_CurrentlyUnlockedState;
         }
 
 
@@ -168,23 +168,23 @@ public class CharacterUnlockConditions : MonoBehaviour {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 8);
         }
 
-        if (iCarsteroidsBrokenCount > 10)
+        if (iTotalGamesPlayed > 10)
         {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 1);
         }
-        if (iCarsteroidsBrokenCount > 35)
+        if (iTotalGamesPlayed > 35)
         {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 3);
         }
-        if (iCarsteroidsBrokenCount > 50)
+        if (iTotalGamesPlayed > 50)
         {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 5);
         }
-        if (iCarsteroidsBrokenCount > 100)
+        if (iTotalGamesPlayed > 100)
         {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 7);
         }
-        if (iCarsteroidsBrokenCount > 500)
+        if (iTotalGamesPlayed > 500)
         {
             ExternalInterfaceHandler.Instance.OnPGSRelatedCalls(eBUTTON_CALL_STATE.SubmitAchievement, 9);
         }
