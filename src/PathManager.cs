@@ -19,12 +19,12 @@ public class PathManager : MonoBehaviour
 	/// The path is laid right to left: x starts at 2 and each segment steps by -0.5, so 40 segments
 	/// span 20 units.
 	/// </summary>
-	private float i_pathStartPt = 2f;
-	private float i_pathOffset = -0.5f;
-	private float i_pathCurrentPt = 2f;
+	private float f_pathStartPt = 2f;
+	private float f_pathOffset = -0.5f;
+	private float f_pathCurrentPt = 2f;
 	
 	private float currentYPos;
-	private int startScoreVal = 50;
+	private int particlesSpacing = 50;
 	
 	/// <summary>
 	/// Path length kept ahead of the player; CheckForCreatingPath tops the active list back up to
@@ -36,7 +36,7 @@ public class PathManager : MonoBehaviour
 
 	[Header("PARTICLES POINT:")]
 	public List<Transform> _defaultParticlesObjects;
-	private List<Transform> _pathParticlessWithPos = new List<Transform>();
+	private List<Transform> _pathParticlesWithPos = new List<Transform>();
 	private int createParticlesCheck = 0;
 	
 	
@@ -62,26 +62,26 @@ public class PathManager : MonoBehaviour
 		// is kept (0.2 by default).
 		if (StaticVariables.iBestScore > 250)
 		{
-			StaticVariables.f_MiniVaritionVal = 0.38f;
+			StaticVariables.f_MiniVariationVal = 0.38f;
 		}
 		else if (StaticVariables.iBestScore > 200)
 		{
-			StaticVariables.f_MiniVaritionVal = 0.33f;
+			StaticVariables.f_MiniVariationVal = 0.33f;
 		}
 		else if (StaticVariables.iBestScore > 150)
 		{
-			StaticVariables.f_MiniVaritionVal = 0.3f;
+			StaticVariables.f_MiniVariationVal = 0.3f;
 		}
 		else if (StaticVariables.iBestScore > 100)
 		{
-			StaticVariables.f_MiniVaritionVal = 0.25f;
+			StaticVariables.f_MiniVariationVal = 0.25f;
 		}
 		else if (StaticVariables.iBestScore > 50)
 		{
-			StaticVariables.f_MiniVaritionVal = 0.22f;
+			StaticVariables.f_MiniVariationVal = 0.22f;
 		}
 		
-		float valAdd = StaticVariables.f_MiniVaritionVal;
+		float valAdd = StaticVariables.f_MiniVariationVal;
 		// Steepness also grows with the current run's score: base 0.22 at score 60 gives 0.22 +
 		// 0.3 = 0.52, capped at 0.75.
 		valAdd += (StaticVariables.i_ScoreVal / 200f);
@@ -104,8 +104,8 @@ public class PathManager : MonoBehaviour
 			float yVal = signNum * Random.Range(0,valAdd);
 			currentYPos += yVal;
 			
-			tr.position = new Vector3(i_pathCurrentPt,currentYPos,tr.position.z);
-			i_pathCurrentPt += i_pathOffset;
+			tr.position = new Vector3(f_pathCurrentPt,currentYPos,tr.position.z);
+			f_pathCurrentPt += f_pathOffset;
 			
 			_pathObjectsWithPos.Add(tr);
 			
@@ -115,9 +115,9 @@ public class PathManager : MonoBehaviour
 			
 			// The first target lands on segment 50 and later ones every 35 segments; a target
 			// takes priority when a colour changer would fall on the same segment.
-			if (createParticlesCheck % startScoreVal == 0)
+			if (createParticlesCheck % particlesSpacing == 0)
 			{
-				startScoreVal = 35;
+				particlesSpacing = 35;
 				CreateParticle(tr.position);
 				
 			}
@@ -145,7 +145,7 @@ public class PathManager : MonoBehaviour
 		currentYPos = 0;
 		// 45 here, not 50 as on first load, so the first target after a menu reset lands on
 		// segment 45.
-		startScoreVal = 45;
+		particlesSpacing = 45;
 		
 		
 		// The i++, i-- pair leaves i at 0, so the loop keeps taking the first item until the list
@@ -161,17 +161,17 @@ public class PathManager : MonoBehaviour
 			
 		}
 		
-		i_pathCurrentPt = i_pathStartPt;
+		f_pathCurrentPt = f_pathStartPt;
 		
 		
 		createParticlesCheck = 0;
 		
-		for (int i = 0; i < _pathParticlessWithPos.Count; i++, i--)
+		for (int i = 0; i < _pathParticlesWithPos.Count; i++, i--)
 		{
-			Transform tr = _pathParticlessWithPos[i];
+			Transform tr = _pathParticlesWithPos[i];
 			
 			_defaultParticlesObjects.Add(tr);
-			_pathParticlessWithPos.Remove(tr);
+			_pathParticlesWithPos.Remove(tr);
 			
 			tr.position = new Vector3(100,tr.position.y,tr.position.z);
 		}
@@ -208,7 +208,7 @@ public class PathManager : MonoBehaviour
 		if (_pathObjectsWithPos == null)
 			return;
 		
-		bool b = false;
+		bool isAheadFound = false;
 		int val = (int) obj_PathRef.transform.position.x + offSetForPosCheck;
 		
 		// Only a leading run is recycled: the active list is ordered by decreasing x, so the first
@@ -217,7 +217,7 @@ public class PathManager : MonoBehaviour
 		{
 			Transform tr = _pathObjectsWithPos[i];
 			
-			if (b)
+			if (isAheadFound)
 				continue;
 			
 			if (tr.position.x >= val)
@@ -230,7 +230,7 @@ public class PathManager : MonoBehaviour
 			}
 			else
 			{
-				b = true;
+				isAheadFound = true;
 			}
 			
 		}
@@ -265,7 +265,7 @@ public class PathManager : MonoBehaviour
 		pos.y += 2f + Random.Range(-0.3f,0.3f) ;
 		tr.position = pos;
 		
-		_pathParticlessWithPos.Add(tr);
+		_pathParticlesWithPos.Add(tr);
 		// Re-enables colliders that may have been switched off while the object was in use.
 		BoxCollider2D[] bx = tr.GetComponentsInChildren<BoxCollider2D>();
 		foreach (BoxCollider2D b in bx)
@@ -290,21 +290,21 @@ public class PathManager : MonoBehaviour
 	
 	void CheckForParticlesPos ()
 	{
-		bool b = false;
+		bool isAheadFound = false;
 		int val = (int) obj_PathRef.transform.position.x + offSetForPosCheck;
 		
-		for (int i = 0; i < _pathParticlessWithPos.Count; i++)
+		for (int i = 0; i < _pathParticlesWithPos.Count; i++)
 		{
-			Transform tr = _pathParticlessWithPos[i];
+			Transform tr = _pathParticlesWithPos[i];
 			
-			if (b)
+			if (isAheadFound)
 				continue;
 			
 			if (tr.position.x >= val)
 			{
 				
 				_defaultParticlesObjects.Add(tr);
-				_pathParticlessWithPos.Remove(tr);
+				_pathParticlesWithPos.Remove(tr);
 				
 				tr.position = new Vector3(100,tr.position.y,tr.position.z);
 
@@ -315,7 +315,7 @@ public class PathManager : MonoBehaviour
 			}
 			else
 			{
-				b = true;
+				isAheadFound = true;
 			}			
 		}
 	}
@@ -323,7 +323,7 @@ public class PathManager : MonoBehaviour
 	public void OnCollisionResetParticle (Transform _tr)
 	{
 		_defaultParticlesObjects.Add(_tr);
-		_pathParticlessWithPos.Remove(_tr);
+		_pathParticlesWithPos.Remove(_tr);
 		
 		_tr.position = new Vector3(100,_tr.position.y,_tr.position.z);
 		
@@ -354,14 +354,14 @@ public class PathManager : MonoBehaviour
 	/// </summary>
 	void CheckForColorChangerPos ()
 	{
-		bool b = false;
+		bool isAheadFound = false;
 		int val = (int) obj_PathRef.transform.position.x + offSetForPosCheck;
 		
 		for (int i = 0; i < _pathColorChangerWithPos.Count; i++)
 		{
 			Transform tr = _pathColorChangerWithPos[i];
 			
-			if (b)
+			if (isAheadFound)
 				continue;
 			
 			if (tr.position.x >= val)
@@ -376,7 +376,7 @@ public class PathManager : MonoBehaviour
 			}
 			else
 			{
-				b = true;
+				isAheadFound = true;
 			}			
 		}
 	}

@@ -50,7 +50,7 @@ public static class StaticVariables
 	/// <summary>
 	/// Minimum path steepness; PathManager raises it from the best score.
 	/// </summary>
-	public static float f_MiniVaritionVal = 0.2f;
+	public static float f_MiniVariationVal = 0.2f;
 	
 	public static eDEVICEQUALITY mDeviceQuality = eDEVICEQUALITY.Low;
 	

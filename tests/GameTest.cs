@@ -17,7 +17,7 @@ public abstract class GameTest
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-playerprefs.txt");
 		File.Delete(PlayerPrefs.path);
 		StaticVariables.i_ScoreVal = 0;
-		StaticVariables.f_MiniVaritionVal = 0.2f;
+		StaticVariables.f_MiniVariationVal = 0.2f;
 		SystemInfo.graphicsMemorySize = 0;
 		Billing.Store.AnswerPaid(false);
 		UnityEngine.Random.InitState(1);

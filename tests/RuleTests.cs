@@ -28,7 +28,7 @@ public class RuleTests : GameTest
 	{
 		StaticVariables.iBestScore = best;
 		Launch();
-		Assert.Equal(minimum, StaticVariables.f_MiniVaritionVal);
+		Assert.Equal(minimum, StaticVariables.f_MiniVariationVal);
 		StaticVariables.i_ScoreVal = score;
 		Advance(-30);
 		var path = PathManager.Instance._pathObjectsWithPos;
