@@ -42,7 +42,7 @@ public class PlayerController : MonoBehaviour
 	private int centerPointScore = 5;
 	
 	private bool isShieldActive;
-	private bool ResetGameObjPOs;
+	private bool isResetPlayerPos;
 	
 	private bool isJointAvailable;
 	private bool isGravityInJoint = true;
@@ -62,7 +62,7 @@ public class PlayerController : MonoBehaviour
 		
 		_line = gameObject.GetComponent<LineRenderer>();
 		
-		DoRayCastForCollisinCheck ();		
+		DoRayCastForCollisionCheck ();		
 	}
 	
 	public void ResetAfterResumeVideo ()
@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
 		
 		ResetScores ();
 		// Makes the next anchor hit reposition the player below the anchor instead of scoring.
-		ResetGameObjPOs = true;
+		isResetPlayerPos = true;
 		
 		
 		Vector3 pos = transform.position;
@@ -87,7 +87,7 @@ public class PlayerController : MonoBehaviour
 	public void ResetAfterMenuClick ()
 	{
 		ResetScores ();
-		ResetGameObjPOs = true;
+		isResetPlayerPos = true;
 		
 		Vector3 pos = transform.position;
 		pos.x  = - 0.5f;
@@ -113,7 +113,7 @@ public class PlayerController : MonoBehaviour
 		
 		isGravityInJoint = true;
 		
-		DoRayCastForCollisinCheck ();
+		DoRayCastForCollisionCheck ();
 	}
 	
 	void CreateJoint ()
@@ -184,7 +184,7 @@ public class PlayerController : MonoBehaviour
 		if (Input.GetMouseButtonDown(0) && !isJointAvailable)
 		{
             isGravityInJoint = false;
-            DoRayCastForCollisinCheck ();	
+            DoRayCastForCollisionCheck ();	
 		}
 		else if (Input.GetMouseButtonUp(0) && isJointAvailable)
 		{
@@ -226,7 +226,7 @@ public class PlayerController : MonoBehaviour
 	}
 	
 	
-	void DoRayCastForCollisinCheck ()
+	void DoRayCastForCollisionCheck ()
 	{
         // Every layer except 10.
         int layerMask = 1 << 10;
@@ -244,9 +244,9 @@ public class PlayerController : MonoBehaviour
 			// The hit object must carry a HitPointCreationObject.
 			obj_hitPoint.transform.position = hit.collider.gameObject.GetComponent<HitPointCreationObject>()._hitPosition.position; 
 			
-			if (ResetGameObjPOs)
+			if (isResetPlayerPos)
 			{
-				ResetGameObjPOs = false;
+				isResetPlayerPos = false;
 				Vector3 pos = transform.position;
 				pos.y  = obj_hitPoint.transform.position.y - 1.5f;
 				transform.position = pos;
