@@ -302,7 +302,7 @@ public class PlayerController : MonoBehaviour
 			{
 				normalPointScore = 6;
 			}
-			GameObject obj = Instantiate(obj_WhiteParticles,gameObject.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(obj_WhiteParticles,gameObject.transform.position,Quaternion.identity);
 			
 
 		}
@@ -318,7 +318,7 @@ public class PlayerController : MonoBehaviour
 			{
 				centerPointScore = 8;
 			}
-			GameObject obj = Instantiate(obj_GreenParticles,gameObject.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(obj_GreenParticles,gameObject.transform.position,Quaternion.identity);
 			
 			
 		}
@@ -330,7 +330,7 @@ public class PlayerController : MonoBehaviour
 			
 			SoundsHandler.Instance.OnPlayEffect(eEffectSoundSource.FirePass1);
 			
-			GameObject obj = Instantiate(obj_LineParticles,gameObject.transform.position,Quaternion.identity) as GameObject;
+			Instantiate(obj_LineParticles,gameObject.transform.position,Quaternion.identity);
 			
 			UIHandler.Instance.UpdateScore(10,false);
 		}

@@ -29,7 +29,7 @@ public class SoundsHandler : MonoBehaviour {
 		// Survives scene loads, so Instance keeps pointing at this one.
 		DontDestroyOnLoad(this);
 		// The sound flag is 0 or 1, so the master volume is either fully muted or full.
-		AudioListener.volume  = (float) StaticVariables.iSoundStatus;
+		AudioListener.volume  = StaticVariables.iSoundStatus;
 	}
 	
 	public void ChangeSoundState ()
@@ -43,7 +43,7 @@ public class SoundsHandler : MonoBehaviour {
 			StaticVariables.iSoundStatus = 1;
 		}
 		
-		AudioListener.volume  = (float) StaticVariables.iSoundStatus;
+		AudioListener.volume  = StaticVariables.iSoundStatus;
 
 	}
 	

@@ -442,13 +442,13 @@ public class UIHandler : MonoBehaviour {
 			obj_NewCharacterIndication.SetActive(false);
 		}	
 		yield return new WaitForSeconds(0.15f);		    
-	    ((PlayerCamera2D)camObj.GetComponent<PlayerCamera2D>()).enabled =false;
+	    camObj.GetComponent<PlayerCamera2D>().enabled =false;
 	}
  
 	void OnPlayClick () {
 		// Re-arms the once-per-game revive offer and turns camera follow back on.
 		isShowResume = true;
-	    ((PlayerCamera2D)camObj.GetComponent<PlayerCamera2D>()).enabled =true;
+	    camObj.GetComponent<PlayerCamera2D>().enabled =true;
 		StaticVariables.mGameState = e_GAME_STATE.None;
 		obj_Menu.SetActive(false);
 		changeColor();
@@ -579,8 +579,7 @@ public class UIHandler : MonoBehaviour {
 			iTween.ValueTo(txt_ScoreFade.gameObject,iTween.Hash("from",1.0f,"to",0f,"easetype",iTween.EaseType.linear,"time",0.6f,"delay",0.45f,"onupdate","ChangeFade","onupdatetarget",gameObject));
 		}
 		if(isShowText) {
-			int iTemp = Random.Range(0,string_apprecation.Length);
-			txt_Apprecation.text = ""+string_apprecation[iTemp];
+			txt_Apprecation.text = ""+string_apprecation[Random.Range(0,string_apprecation.Length)];
 			txt_Apprecation.gameObject.SetActive(true);
 			iTween.ShakePosition(txt_Apprecation.gameObject,iTween.Hash("amount",Vector3.one*0.25f,"time",1f,"oncomplete","DisableTextAfterDelay","oncompletetarget",gameObject));
 		}

@@ -25,12 +25,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>A copy of the object with its components and children, as a root object.</summary>
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			GameObject copy = ((GameObject) original).Clone(null);
+			GameObject copy = (original as GameObject).Clone(null);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			return copy;
+			return copy as T;
 		}
 
 		public static void DontDestroyOnLoad (Object o) { }
